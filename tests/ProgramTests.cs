@@ -25,6 +25,8 @@ public class ProgramTests
         var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
         var png = Path.Combine(dir, "a.png");
         var bmp = Path.Combine(dir, "b.bmp");
+        var aOut = Path.Combine(dir, "a_out.png");
+        var bOut = Path.Combine(dir, "b_out.png");
         using (var image = new Bitmap(30, 15))
         {
             using (var graphics = Graphics.FromImage(image))
@@ -34,20 +36,20 @@ public class ProgramTests
         using (var image = new Bitmap(60, 90))
             image.Save(bmp, ImageFormat.Bmp);
         var list = Path.Combine(dir, "list.txt");
-        File.WriteAllLines(list, new[] { png + " " + dir + "/a_out.png first", bmp + "\t" + dir + "/b_out.png\tsecond" });
+        File.WriteAllLines(list, new[] { png + " " + aOut + " first", bmp + "\t" + bOut + "\tsecond" });
 
         var output = Run("-l", list);
 
-        using (var a = new Bitmap(dir + "/a_out.png"))
-        using (var b = new Bitmap(dir + "/b_out.png"))
+        using (var a = new Bitmap(aOut))
+        using (var b = new Bitmap(bOut))
         {
             Assert.Equal(new Size(10, 5), a.Size);
             Assert.Equal(new Size(20, 30), b.Size);
             Assert.Equal(Color.Red.ToArgb(), a.GetPixel(1, 2).ToArgb());
             Assert.Equal(Color.White.ToArgb(), a.GetPixel(8, 2).ToArgb());
         }
-        Assert.Contains(png + "  " + dir + "/a_out.png  first", output);
-        Assert.Contains(bmp + "  " + dir + "/b_out.png  second", output);
+        Assert.Contains(png + "  " + aOut + "  first", output);
+        Assert.Contains(bmp + "  " + bOut + "  second", output);
         Directory.Delete(dir, true);
     }
 
