@@ -44,13 +44,16 @@ namespace ConsoleApplication4
             while ((line = sr.ReadLine()) != null)
             {
                 string[] cut = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                if (cut.Length == 0)
+                {
+                    continue;
+                }
                 inf = cut[0];
                 outf = cut[1];
 
                 pg.WindowsImage2Png(inf, outf, width, height);
-                // Each list line needs at least three fields; the third is only printed, and a
-                // shorter line throws here after the PNG is written.
-                Console.WriteLine(inf + "  " + cut[1] + "  " + cut[2]);
+                // The third field is only printed, and may be left out.
+                Console.WriteLine(inf + "  " + cut[1] + "  " + (cut.Length > 2 ? cut[2] : ""));
             }
             sr.Close();
         }
@@ -61,9 +64,9 @@ namespace ConsoleApplication4
             if (width == 0 || height == 0)
             {
                 // Integer division runs before the float conversion, so a 1000x500 image gives
-                // 333x166 and any side under 3 gives 0, which the Bitmap constructor rejects.
-                width = vectorImage.Width / 3;
-                height = vectorImage.Height / 3;
+                // 333x166; a side under 3 gives 1, as the Bitmap constructor rejects 0.
+                width = Math.Max(vectorImage.Width / 3, 1);
+                height = Math.Max(vectorImage.Height / 3, 1);
             }
             Console.WriteLine("image dimension:" + vectorImage.Width + " " + vectorImage.Height+" outf="+outf);
 
@@ -75,6 +78,9 @@ namespace ConsoleApplication4
             graphics.Clear(Color.White);
             graphics.DrawImage(vectorImage, 0, 0, width, height);
             bitmap.Save(outf, ImageFormat.Png);
+            graphics.Dispose();
+            bitmap.Dispose();
+            vectorImage.Dispose();
 
             return true;
         }

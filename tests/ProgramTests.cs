@@ -36,7 +36,7 @@ public class ProgramTests
         using (var image = new Bitmap(60, 90))
             image.Save(bmp, ImageFormat.Bmp);
         var list = Path.Combine(dir, "list.txt");
-        File.WriteAllLines(list, new[] { png + " " + aOut + " first", bmp + "\t" + bOut + "\tsecond" });
+        File.WriteAllLines(list, new[] { png + " " + aOut, "", bmp + "\t" + bOut + "\tsecond" });
 
         var output = Run("-l", list);
 
@@ -48,7 +48,7 @@ public class ProgramTests
             Assert.Equal(Color.Red.ToArgb(), a.GetPixel(1, 2).ToArgb());
             Assert.Equal(Color.White.ToArgb(), a.GetPixel(8, 2).ToArgb());
         }
-        Assert.Contains(png + "  " + aOut + "  first", output);
+        Assert.Contains(png + "  " + aOut + "  " + Environment.NewLine, output);
         Assert.Contains(bmp + "  " + bOut + "  second", output);
         Directory.Delete(dir, true);
     }
